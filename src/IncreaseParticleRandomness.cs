@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class IncreaseParticleRandomness : MonoBehaviour
+{
+    public int globalRandomnessPosition;
+
+    public Vector3 noisePower;
+    public float constantMax;
+    public ParticleSystemNoiseQuality quality;
+    public float frequency;
+    public float positionFrequency;
+    public float rotationFrequency;
+    public float sizeFrequency;
+
+    private ParticleSystem particles;
+    // Start is called before the first frame update
+    void Start()
+    {
+        particles = GetComponent<ParticleSystem>();
+
+
+        var temp1 = particles.shape.rotation;
+        temp1.x = Random.Range(0, 360);
+
+        Vector3 position = gameObject.transform.position;
+        position.x += Random.Range(-globalRandomnessPosition, globalRandomnessPosition);
+        position.y += Random.Range(-globalRandomnessPosition, globalRandomnessPosition);
+
+        Quaternion rotation = gameObject.transform.rotation;
+        rotation.z = Random.Range(0, 360);
+
+        // The noise module writes through to the particle system, so the quality and amounts set
+        // below change it directly.
+        var temp4 = particles.noise;
+
+        var temp5 = temp4.strength;
+        temp5.constantMin = 1;
+        temp5.constantMax = constantMax;
+
+        temp4.quality = RandomNoiseQuality();
+        // Each amount is drawn between 0 and its inspector maximum.
+        temp4.positionAmount = Random.Range(0, positionFrequency);
+        temp4.rotationAmount = Random.Range(0, rotationFrequency);
+        temp4.sizeAmount = Random.Range(0, sizeFrequency);
+    }
+    void Update()
+    {
+    }
+
+    public ParticleSystemNoiseQuality RandomNoiseQuality()
+    {
+        // The integer range excludes 3, so Low, Medium and High are equally likely. The pick is
+        // also stored in quality.
+        int r = Random.Range(0, 3);
+
+        if (r == 0)
+            quality = ParticleSystemNoiseQuality.Low;
+        else if (r == 1)
+            quality = ParticleSystemNoiseQuality.Medium;
+        else if (r == 2)
+            quality = ParticleSystemNoiseQuality.High;
+
+        return quality;
+    }
+}
