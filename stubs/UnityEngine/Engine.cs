@@ -204,6 +204,18 @@ namespace UnityEngine
                         yield return f;
         }
 
+        /// <summary>As the engine's serialisation does: no null array, list or serializable class.</summary>
+        internal static void FillSerialized(object target)
+        {
+            foreach (FieldInfo f in Serialized(target.GetType()).Where(f => f.GetValue(target) == null && Copyable(f.FieldType)))
+                if (f.FieldType.IsArray) f.SetValue(target, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (f.FieldType != typeof(string) && !typeof(Object).IsAssignableFrom(f.FieldType))
+                {
+                    f.SetValue(target, Activator.CreateInstance(f.FieldType));
+                    FillSerialized(f.GetValue(target));
+                }
+        }
+
         static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
             foreach (FieldInfo f in Serialized(from.GetType()))

@@ -29,8 +29,10 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0) => Engine.DestroyLater(obj, t);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.SceneObjects().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
     }
 
     public sealed class GameObject : Object
@@ -42,13 +44,13 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
             Engine.objects.Add(this);
-            transform = (Transform)AddComponent(typeof(Transform));
+            transform = new Transform { gameObject = this };
+            components.Add(transform);
             foreach (Type t in types) AddComponent(t);
         }
 
@@ -75,6 +77,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
+            Engine.FillSerialized(c);
             if (inScene && activeInHierarchy) Engine.Wake(c);
             return c;
         }
