@@ -272,7 +272,7 @@ public static class Level
         GameObject player = Make("Player", "Player");
         var controls = Add<PlayerController>(player);
         controls.shotSound = Clip("piou");
-        controls.aberration = 0.02f;
+        controls.aberration = 0.01f;
         var stats = Add<PlayerStatistic>(player);
         stats.lvl = 1;
         stats.hp = stats.currentHp = 20;
