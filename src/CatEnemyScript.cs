@@ -121,6 +121,11 @@ public class CatEnemyScript : EnemyV2Script
                
             }
 
+            if (isHommingPlayer)
+            {
+                FollowThePlayer();
+            }
+
             if(rotate)
             {
                 // A kinematic body turns its transform by rotateSpeed.x × rotateSpeed.y degrees
@@ -200,13 +205,15 @@ public class CatEnemyScript : EnemyV2Script
 
   
     /// <summary>
-    /// Both run in FixedUpdate, so Time.deltaTime here is the fixed step.
+    /// Timing, shooting and movement all run in FixedUpdate, so Time.deltaTime here is the fixed
+    /// step.
     /// </summary>
     public void FixedUpdate()
     {
 
         GestionDuTemps();
         Shoot();
+        Movement();
 
     }
 

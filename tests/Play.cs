@@ -45,6 +45,15 @@ public static class Play
         Frames(1);
     }
 
+    /// <summary>Walks onto a lying weapon and holds a take button for more than a second.</summary>
+    public static WeaponScript Equip(int index, string take = "Take Left Weapon")
+    {
+        Vector3 at = Find<PlayerController>().transform.position;
+        Walk(Level.weaponX[index] - at.x, 10 - at.y);
+        Frames(60, take);
+        return Find<PlayerController>().GetComponentsInChildren<WeaponScript>().Last();
+    }
+
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     public static PlayerStatistic Player => Find<PlayerStatistic>();
 }
