@@ -112,6 +112,7 @@ public static class Level
         w.damage = 1;
         w.coolDown = 0.3f;
         w.weaponSpeed = 20;
+        w.magnitude = w.fadeOutTime = 0.5f;
         return w;
     }
 
@@ -353,6 +354,8 @@ public static class Level
         dash.dashEffect = Effect("DashEffect", 0.5f);
         dash.dashSound = Clip("dash");
         dash.dashBarCorrection = 5;
+        dash.magnitude = 0.05f;
+        dash.fadeOutTime = 0.2f;
 
         // The cat enemy, whose health bar shows from its first hit.
         GameObject catShot = Prefab("CatShot");

@@ -66,7 +66,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        static HashSet<(Collider2D, Collider2D, bool)> contacts = new HashSet<(Collider2D, Collider2D, bool)>();
+        static List<(Collider2D, Collider2D, bool)> contacts = new List<(Collider2D, Collider2D, bool)>();
         static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
 
         public static void IgnoreCollision(Collider2D a, Collider2D b)
@@ -101,22 +101,19 @@ namespace UnityEngine
             }
 
             List<Collider2D> all = Colliders();
-            var now = new HashSet<(Collider2D, Collider2D, bool)>();
-            var entered = new List<(Collider2D, Collider2D, bool)>();
+            var now = new List<(Collider2D, Collider2D, bool)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if (ra == null && rb == null || ra == rb || ignored.Contains((a, b)) || !Overlap(a.bounds, b.bounds)) continue;
-                    var key = (a, b, a.isTrigger || b.isTrigger);
-                    now.Add(key);
-                    if (!contacts.Contains(key)) entered.Add(key);
+                    now.Add((a, b, a.isTrigger || b.isTrigger));
                 }
             var previous = contacts;
             contacts = now;
 
-            foreach (var (a, b, trigger) in entered)
+            foreach (var (a, b, trigger) in now.Where(k => !previous.Contains(k)))
                 if (trigger) Both(a, b, "OnTriggerEnter2D");
                 else
                 {
