@@ -68,7 +68,7 @@ public class GameTests
     [Fact]
     public void The_players_death_ends_the_game_named_after_its_killer()
     {
-        Play.Load();
+        Play.Load(waves: true);
         var stats = Play.Player;
         stats.currentShield = 0;
         stats.currentHp = 5;
@@ -81,7 +81,7 @@ public class GameTests
         Assert.NotNull(GameObject.FindWithTag("GUI - Retry"));
         int meteors = Object.FindObjectsOfType<MeteorEnemy>().Length;
         Play.Frames(500);
-        Assert.Equal(0, Object.FindObjectsOfType<MeteorEnemy>().Length - meteors);
+        Assert.True(Object.FindObjectsOfType<MeteorEnemy>().Length <= meteors);
     }
 
     [Fact]

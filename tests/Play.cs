@@ -12,13 +12,15 @@ public static class Play
 {
     static readonly string[] buttons = { "Fire1", "Fire2", "Take Left Weapon", "Take Right Weapon" };
 
-    public static void Load()
+    /// <summary>Without waves, no meteor comes in to get in a test's way.</summary>
+    public static void Load(bool waves = false)
     {
         Random.InitState(1);
         Hold();
         Level.Load();
         Input.mousePosition = new Vector3(Screen.width, Screen.height / 2f, 0);
         Frames(1);
+        if (!waves) Find<MeteorManager>().StopAllCoroutines();
     }
 
     /// <summary>Holds these buttons and axes ("Horizontal=1") and releases the rest.</summary>
