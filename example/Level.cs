@@ -390,6 +390,8 @@ public static class Level
         catScript.rotateSpeed = new Vector2(90, 1);
         catScript.explosion = explosion;
         catScript.flashColor = Color.white;
+        catScript.bonuses = loot;
+        catScript.chance = 30;
         catScript.shot = catShot;
         catScript.shotSound = Clip("miaou");
         catScript.nextFire = 3;

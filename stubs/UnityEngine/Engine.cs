@@ -142,7 +142,7 @@ namespace UnityEngine
         {
             GameObject g = obj as GameObject ?? (obj as Component)?.gameObject;
             if (obj is Component c && !(obj is Transform)) { c.destroyed = true; g.components.Remove(c); return; }
-            if (g != null) g.destroyAt = Math.Min(g.destroyAt, (float)(Time.now + t));
+            if (g != null) g.destroyAt = Math.Min(g.destroyAt, Time.now + t);
         }
 
         internal static void DestroyNow(Object obj)

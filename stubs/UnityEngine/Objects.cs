@@ -39,7 +39,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool isPrefab;
-        internal float destroyAt = float.MaxValue;
+        internal double destroyAt = double.MaxValue;
         bool active = true;
 
         public string tag { get; set; } = "Untagged";
