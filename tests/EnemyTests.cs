@@ -130,9 +130,13 @@ public class EnemyTests
     }
 
     [Fact]
-    public void Cat_turns_wanders_between_points_in_view_and_homes_on_the_player()
+    public void Cat_fires_a_burst_after_nextFire_turns_wanders_between_points_in_view_and_homes_on_the_player()
     {
         Play.Load();
+        Play.Frames(145);
+        Assert.Empty(Object.FindObjectsOfType<ShotScript>());
+        Play.Frames(10);
+        Assert.Equal(5, Object.FindObjectsOfType<ShotScript>().Length);
         var cat = Play.Find<CatEnemyScript>();
         cat.rotate = true;
         Play.Frames(50);
