@@ -116,6 +116,19 @@ public class WeaponTests
     }
 
     [Fact]
+    public void A_fist_hitting_a_meteor_bursts_and_marks_it_as_hit_by_the_player()
+    {
+        Play.Load();
+        var meteor = Object.Instantiate(Play.Find<MeteorManager>().hazards[0], new Vector3(10, 0, 0), Quaternion.identity).GetComponent<MeteorEnemy>();
+        var fist = Object.Instantiate(Play.Find<OraOraOraScript>().shot, new Vector3(7, 0, 0), Quaternion.identity).GetComponent<PunchScript>();
+        fist.speed = 20;
+        fist.myTime = 1;
+        Play.Frames(5);
+        Assert.Equal((false, true), (fist.canHit, meteor.wasHitByPlayer));
+        Assert.True(fist.transform.localScale.x < 1);
+    }
+
+    [Fact]
     public void Dash_raises_speed_and_mass_drains_its_bar_and_ends_on_release()
     {
         Play.Load();
