@@ -122,8 +122,9 @@ public static class Level
         Scale(g, scale);
         Add<Rigidbody2D>(g);
         Box(g, 1, false);
-        Sprite(g);
+        SpriteRenderer sprite = Sprite(g);
         var m = Add<MeteorEnemy>(g);
+        m.sprite = sprite;
         m.name = "Météore";
         m.hp = 3;
         m.damages = 5;
