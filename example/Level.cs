@@ -73,23 +73,31 @@ public static class Level
         return g;
     }
 
-    static GameObject Shot(string name)
+    static T Shot<T>(string name, float speed, GameObject explosion) where T : GraineShotScript
     {
         GameObject g = Prefab(name, "FriendShot");
         Add<Rigidbody2D>(g);
         Box(g, 0.5f, false);
         Sprite(g);
-        return g;
-    }
-
-    static T Graine<T>(GameObject g, float speed, GameObject explosion) where T : GraineShotScript
-    {
         var shot = Add<T>(g);
         shot.speed = speed;
         shot.explosion = explosion;
         shot.soundExplosion = Clip("explosion");
         shot.sprites = new[] { new Sprite { name = "graine" } };
         return shot;
+    }
+
+    static T Bonus<T>(string name, int score, string popText, string sound, GameObject explosion) where T : Bonuses
+    {
+        GameObject g = Prefab(name);
+        Add<Rigidbody2D>(g);
+        Box(g, 1, false);
+        var bonus = Add<T>(g);
+        bonus.score = score;
+        bonus.popText = popText;
+        bonus.pickupEffect = explosion;
+        bonus.pickupSound = Clip(sound);
+        return bonus;
     }
 
     static GameObject Muzzle(GameObject weapon, float y)
@@ -201,34 +209,12 @@ public static class Level
         randomness.constantMax = 2;
         randomness.positionFrequency = randomness.rotationFrequency = randomness.sizeFrequency = 1;
 
-        GameObject bonus = Prefab("Bonus");
-        Add<Rigidbody2D>(bonus);
-        Box(bonus, 1, false);
-        Box(bonus, 8, true);
-        var plain = Add<Bonuses>(bonus);
-        plain.score = 50;
-        plain.popText = "Bonus !";
-        plain.pickupEffect = explosion;
-        plain.pickupSound = Clip("pickup");
+        Bonuses plain = Bonus<Bonuses>("Bonus", 50, "Bonus !", "pickup", explosion);
+        Box(plain.gameObject, 8, true);
         plain.direction = new Vector2(-1, 0);
-
-        GameObject refill = Prefab("HpRefill");
-        Add<Rigidbody2D>(refill);
-        Box(refill, 1, false);
-        var hpRefill = Add<BonusHpRefill>(refill);
-        hpRefill.score = 10;
-        hpRefill.popText = "Soin !";
-        hpRefill.pickupEffect = explosion;
-        hpRefill.pickupSound = Clip("heal");
-
-        GameObject attracted = Prefab("EffectBonus");
-        Add<Rigidbody2D>(attracted);
-        Box(attracted, 1, false);
-        var attractedBonus = Add<Bonuses>(attracted);
-        attractedBonus.score = 20;
-        attractedBonus.popText = "Effet !";
-        attractedBonus.pickupEffect = explosion;
-        attractedBonus.pickupSound = Clip("pickup");
+        GameObject bonus = plain.gameObject;
+        GameObject refill = Bonus<BonusHpRefill>("HpRefill", 10, "Soin !", "heal", explosion).gameObject;
+        GameObject attracted = Bonus<Bonuses>("EffectBonus", 20, "Effet !", "pickup", explosion).gameObject;
         var bonusEffect = Add<BonusEffect>(attracted);
         GameObject glow = Make("Effect", parent: attracted);
         Add<ParticleSystem>(glow);
@@ -244,8 +230,7 @@ public static class Level
         debris.score = 20;
         MeteorEnemy meteor = Meteor("Meteor", 3, explosion, new[] { debris.gameObject, debris.gameObject }, loot);
 
-        GameObject graine = Shot("GraineShot");
-        Graine<GraineShotScript>(graine, 40, explosion);
+        GameObject graine = Shot<GraineShotScript>("GraineShot", 40, explosion).gameObject;
         Add<DestroyOutOfCamera>(graine);
 
         // The game's own objects.
@@ -304,12 +289,11 @@ public static class Level
         Muzzle(gun.gameObject, -0.3f);
         Add<ParticleSystem>(Make("Flash", parent: gun.gameObject));
 
-        GameObject rocket = Shot("Rocket");
-        var rocketShot = Graine<RocketShot>(rocket, 30, explosion);
+        var rocketShot = Shot<RocketShot>("Rocket", 30, explosion);
         rocketShot.radius = 4;
         rocketShot.force = 10;
         var bazooka = Weapon<ReloadingGun>(1, "Bazooka");
-        bazooka.shot = rocket;
+        bazooka.shot = rocketShot.gameObject;
         bazooka.numberOfShoots = 2;
         bazooka.coolDown = 1;
         bazooka.reloadSound = Clip("reload");
@@ -322,10 +306,9 @@ public static class Level
         mitraillette.isTechno = mitraillette.isInstinct = true;
         Muzzle(mitraillette.gameObject, 0);
 
-        GameObject charged = Shot("ChargedShot");
-        Graine<GraineShotScript>(charged, 30, explosion);
+
         var canon = Weapon<ChargingWeapon>(3, "Canon");
-        canon.shot = charged;
+        canon.shot = Shot<GraineShotScript>("ChargedShot", 30, explosion).gameObject;
         canon.chargeSpeed = 2;
         canon.sizeCharge = new Vector2(1, 3);
         canon.chargeSound = Clip("charge");
@@ -336,10 +319,9 @@ public static class Level
         sword.weaponSpeed = 0.5f;
         sword.isInstinct = true;
 
-        GameObject fist = Shot("Fist");
-        Graine<PunchScript>(fist, 20, explosion);
+
         var ora = Weapon<OraOraOraScript>(5, "Poings");
-        ora.shot = fist;
+        ora.shot = Shot<PunchScript>("Fist", 20, explosion).gameObject;
         ora.rank = 2;
         ora.waitBetweenOra = 0.1f;
         ora.distanceOfOra = 0.3f;
