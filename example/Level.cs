@@ -252,6 +252,7 @@ public static class Level
 
         GameObject boundary = Make("Boundary", "Boundary");
         Box(boundary, 1, true);
+        Add<Rigidbody2D>(boundary).isKinematic = true; // keeps its contacts with weapons dropped out of the player's body
         Add<BoundarySizeByScreen>(boundary);
         Add<DestroyByBoundary>(boundary);
         Make("DebugShot", "DebugShot");

@@ -45,11 +45,16 @@ public class PlayerTests
         var bazooka = Play.Equip(1);
         Assert.Equal("Bazooka", bazooka.weaponName);
         Assert.Equal(("Weapon", 1, "Main Camera"), (gun.tag, gun.damage, gun.transform.parent.name));
-        Assert.Equal("Fire2", Play.Equip(2, "Take Right Weapon").input);
-
         Input.mousePosition = new Vector3(960, 1080, 0);
         Play.Frames(2);
-        Assert.Equal(61, bazooka.transform.eulerAngles.z, 0);
+        Assert.Equal(42, bazooka.transform.eulerAngles.z, 0);
+
+        Play.Frames(100);
+        Assert.True(gun != null);
+        Vector3 at = gun.transform.position - Play.Find<PlayerController>().transform.position;
+        Play.Walk(at.x, at.y);
+        Play.Frames(60, "Take Right Weapon");
+        Assert.Equal(("Weapon - Equipped", "Fire2"), (gun.tag, gun.input));
     }
 
     [Fact]
