@@ -216,9 +216,7 @@ public static class Level
         GameObject refill = Bonus<BonusHpRefill>("HpRefill", 10, "Soin !", "heal", explosion).gameObject;
         GameObject attracted = Bonus<Bonuses>("EffectBonus", 20, "Effet !", "pickup", explosion).gameObject;
         var bonusEffect = Add<BonusEffect>(attracted);
-        GameObject glow = Make("Effect", parent: attracted);
-        Add<ParticleSystem>(glow);
-        bonusEffect.effect = glow;
+        bonusEffect.effect = Effect("Effect", 1);
         bonusEffect.bonusRadius = Box(attracted, 10, true);
         bonusEffect.speed = new Vector2(2, 2);
         bonusEffect.newDirection = new Vector2(0, -1);

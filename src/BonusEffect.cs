@@ -34,7 +34,7 @@ public class BonusEffect : MonoBehaviour
         // This copies the inspector value of newDirection into direction, so the non-player
         // trigger branch reuses the starting heading.
         direction = newDirection;
-        Instantiate(effect, transform.position, transform.rotation);
+        effect = Instantiate(effect, transform.position, transform.rotation);
         rb2d = GetComponent<Rigidbody2D>();
         // Falls back to a child Rigidbody2D when this object has none.
         if (rb2d == null)
@@ -80,10 +80,10 @@ public class BonusEffect : MonoBehaviour
     void Update()
     {
         // This is re-applied every frame, so the last heading stored in newDirection keeps winning
-        // over any other velocity change.
+        // over any other velocity change. The radius and the spawned effect follow the bonus.
         Move(newDirection);
-        transform.position = bonusRadius.transform.position;
-        transform.position = effect.transform.position;
+        bonusRadius.transform.position = transform.position;
+        effect.transform.position = transform.position;
 
     }
 

@@ -56,8 +56,10 @@ public class BonusTests
         Play.Load();
         var effect = Drop<BonusEffect>(2, 3, 7);
         Play.Frames(1);
-        Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "Effect(Clone)");
+        var glow = Assert.Single(Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "Effect(Clone)");
         Assert.Equal(new Vector2(0, -2), effect.rb2d.velocity);
+        Assert.Equal(6.96f, effect.transform.position.y, 3);
+        Assert.Equal(effect.transform.position, glow.transform.position);
         Play.Frames(50);
         Vector2 toPlayer = -(Vector2)effect.transform.position;
         Assert.Equal(-6, effect.rb2d.velocity.x, 1);
