@@ -54,6 +54,8 @@ public class CatEnemyScript : EnemyV2Script
     public override void Start()
     {
         base.Start();
+        // Every burst lasts as long as the first one.
+        shootDuration = shootingTime;
     }
 
 
@@ -193,10 +195,10 @@ public class CatEnemyScript : EnemyV2Script
                
                 Effectmanager.instance.RandomizeSfx(shotSound);
 
-                Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
-                shot.name = "ShotClone";
-                shot.tag = "Shot"; // On le targer en tant que tir, pour ensuite le "désigner" comme cible à atteindre pour les ennemis lorsque "seekNearestTarget = true;"
-                cloneShots.Add(shot);
+                GameObject cloneShot = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
+                cloneShot.name = "ShotClone";
+                cloneShot.tag = "Shot"; // On le targer en tant que tir, pour ensuite le "désigner" comme cible à atteindre pour les ennemis lorsque "seekNearestTarget = true;"
+                cloneShots.Add(cloneShot);
 
 
             }

@@ -138,6 +138,9 @@ public class EnemyTests
         Play.Frames(10);
         Assert.Equal(5, Object.FindObjectsOfType<ShotScript>().Length);
         var cat = Play.Find<CatEnemyScript>();
+        Play.Frames(155);
+        Assert.Equal(10, Object.FindObjectsOfType<ShotScript>().Length);
+        Assert.Equal(10, cat.cloneShots.Distinct().Count(s => s.name == "ShotClone"));
         cat.rotate = true;
         Play.Frames(50);
         Assert.InRange(cat.transform.eulerAngles.z, 85, 95);
