@@ -7,6 +7,8 @@ public class DestroyOutOfCamera : MonoBehaviour
 
     public SpriteRenderer image;
 
+    float outOfView;
+
     // Start is called before the first frame update
     public void Start()
     {
@@ -16,11 +18,19 @@ public class DestroyOutOfCamera : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Checked every frame. Removal is delayed by one second once the object is found outside
-        // the view.
+        // Checked every frame. The object is removed once it has stayed outside the view for one
+        // second; coming back into view starts the count again.
         if (!CameraRendering.IsVisibleFrom(image, Camera.main))
         {
-            Destroy(gameObject, 1); 
+            outOfView += Time.deltaTime;
+            if (outOfView > 1)
+            {
+                Destroy(gameObject);
+            }
+        }
+        else
+        {
+            outOfView = 0;
         }
     }
 }

@@ -114,6 +114,10 @@ public class EnemyTests
         Assert.False(shot == null);
         Play.Frames(30);
         Assert.True(shot == null);
+        var late = Object.Instantiate(Play.Player.shots[0], new Vector3(52, 0, 0), Quaternion.Euler(0, 0, 180)).GetComponent<GraineShotScript>();
+        late.speed = 4;
+        Play.Frames(75);
+        Assert.False(late == null);
 
         var meteor = Object.Instantiate(Meteor, new Vector3(45, 0, 0), Quaternion.identity).GetComponent<MeteorEnemy>();
         Play.Frames(1);
