@@ -74,7 +74,7 @@ public class MeteorManager : MonoBehaviour
         yield return new WaitForSeconds(startWait);
 
         Debug.Log("Starting the Wave");              
-        while(true != gameController.victory || true != gameController.gameOver)
+        while(true != gameController.victory && true != gameController.gameOver)
         {
             // Each wave spawns hazardCount meteors, and hazards must be non-empty.
             for (int i = 0; i < hazardCount; i++)
@@ -235,7 +235,7 @@ public class MeteorManager : MonoBehaviour
 
                 while(true == gameController.victory || true == gameController.gameOver)
                 {
-                    break;
+                    yield break;
                 }
             }
             yield return new WaitForSeconds(waveWait);
