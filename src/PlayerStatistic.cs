@@ -253,7 +253,7 @@ public class PlayerStatistic : MonoBehaviour
 		shieldSlider.maxValue = shield;
 		shieldSlider.value = currentShield;
 		//Sert à récupérér la valeur max du bouclier augmentée par la suite
-		shield = currentShield;
+		shield = Mathf.Max(shield, currentShield);
 		
 		if(currentShield>shield){
 			currentShield=shield;

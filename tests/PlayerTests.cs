@@ -76,7 +76,8 @@ public class PlayerTests
         var stats = Play.Player;
         stats.TakeDamage(3);
         stats.TakeDamage(7);
-        Assert.Equal((0, 20), (stats.currentShield, stats.currentHp));
+        var shieldBar = GameObject.FindWithTag("GUI - ShieldBar").GetComponentInChildren<UnityEngine.UI.Slider>();
+        Assert.Equal((0, 20, 5f), (stats.currentShield, stats.currentHp, shieldBar.maxValue));
         stats.TakeDamage(30);
         Assert.Equal(1, stats.currentHp);
         Assert.Contains("Fichtre !", Popups);
