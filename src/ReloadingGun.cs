@@ -92,6 +92,10 @@ public class ReloadingGun : WeaponScript
 	    reloadSlider.value = myTime;
 
 	    reloadSliderBar.SetActive(false);
+	    // A reload cut short by a drop shows its bar again.
+	    if(myTime <= coolDown){
+		    StartCoroutine("Reload");
+	    }
     }
     
     public override void UnEquipWeapon()

@@ -161,6 +161,8 @@ public class WeaponScript : MonoBehaviour
 
     public virtual void UnEquipWeapon()
     {
+        // A dropped weapon stops its running bursts, recoil and reload.
+        StopAllCoroutines();
         input = null;
         
         damage = initialDamage;

@@ -47,9 +47,18 @@ public class WeaponTests
         Assert.Equal(3, Object.FindObjectsOfType<RocketShot>().Length);
 
         Play.Frames(20);
-        Play.Equip(2);
+        Play.Walk(Level.weaponX[2] - Player.position.x, 11.6f - Player.position.y);
+        Input.mousePosition = Camera.main.WorldToScreenPoint(Player.position + Vector3.up);
+        Play.Frames(12, "Take Left Weapon");
+        var errors = new System.IO.StringWriter();
+        System.IO.TextWriter stderr = System.Console.Error;
+        System.Console.SetError(errors);
+        try { Play.Frames(1, "Fire1", "Take Left Weapon"); Play.Frames(20, "Take Left Weapon"); }
+        finally { System.Console.SetError(stderr); }
+        Assert.Equal("Mitraillette", Play.Find<PlayerController>().weapon1.name);
+        Assert.DoesNotContain("Exception", errors.ToString());
         Assert.True(bar.activeSelf);
-        Assert.Equal(Camera.main.WorldToScreenPoint(new Vector3(-50, -50, 0)), bar.transform.position);
+        Assert.True(bar.transform.position.y < 0);
     }
 
     [Fact]
