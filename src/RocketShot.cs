@@ -44,7 +44,7 @@ public class RocketShot : GraineShotScript
             Rigidbody2D rb = col.GetComponent<Rigidbody2D>();
             if(rb != null)
             {
-                rb.AddForceAtPosition(new Vector2(this.transform.position.x, transform.position.y), new Vector2(rb.transform.position.x,rb.transform.position.y));
+                rb.AddExplosionForce(force, transform.position, radius);
 
                 EnemyV2Script enemy = rb.GetComponent<EnemyV2Script>();
                 if(enemy != null)

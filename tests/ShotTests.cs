@@ -37,6 +37,7 @@ public class ShotTests
         Play.Frames(1);
         rocket.DestroyShot();
         Assert.Equal(3, Play.Player.currentShield);
+        Assert.Equal(-0.07f, Play.Find<PlayerController>().rb2d.velocity.x, 3);
     }
 
     [Fact]
