@@ -16,6 +16,8 @@ public class WeaponScript : MonoBehaviour
     [Header("Stats Info")]
     public int damage;
     public int initialDamage;
+    float initialCoolDown;
+    float initialWeaponSpeed;
 
     [Header("Temps entre 2 tirs")]
     public float coolDown;
@@ -53,9 +55,11 @@ public class WeaponScript : MonoBehaviour
 
     public virtual void PickUpWeapon()
     {
-        // Saved before derivation so UnEquipWeapon can restore the prefab damage and repeat
-        // pickups do not stack stats.
+        // Saved before derivation so UnEquipWeapon can restore the prefab damage, coolDown and
+        // weaponSpeed, and repeat pickups do not stack stats.
         initialDamage = damage;
+        initialCoolDown = coolDown;
+        initialWeaponSpeed = weaponSpeed;
        
         stats = GetComponentInParent<PlayerStatistic>();
         animator = GetComponentInParent<Animator>();
@@ -166,6 +170,8 @@ public class WeaponScript : MonoBehaviour
         input = null;
         
         damage = initialDamage;
+        coolDown = initialCoolDown;
+        weaponSpeed = initialWeaponSpeed;
         animator = null;
         // stats is null from here on, so overrides that restore stats must do it before calling
         // base.

@@ -54,7 +54,7 @@ public class PlayerTests
         Vector3 at = gun.transform.position - Play.Find<PlayerController>().transform.position;
         Play.Walk(at.x, at.y);
         Play.Frames(60, "Take Right Weapon");
-        Assert.Equal(("Weapon - Equipped", "Fire2"), (gun.tag, gun.input));
+        Assert.Equal(("Weapon - Equipped", "Fire2", 22f), (gun.tag, gun.input, gun.weaponSpeed));
     }
 
     [Fact]
