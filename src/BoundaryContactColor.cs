@@ -109,12 +109,12 @@ public class BoundaryContactColor : MonoBehaviour
             tmp.a += 0.032f * newColorGradiant;
             tmp.a = Mathf.Clamp(tmp.a, 0f, 0.2f);
             newImage.GetComponent<Image>().color = tmp;
-            if (isBoundaryContact = tmp.a == 0.2f)
+            if (isBoundaryContact && tmp.a == 0.2f)
             {
                 continueColorChange = false;
                 break;
             }
-            if (isBoundaryContact = false)
+            if (isBoundaryContact == false)
             {
                 continueColorChange = false;
                 break;
