@@ -461,10 +461,9 @@ public class PlayerController : MonoBehaviour
 	//Etape 4 : On appelle l'objet pour la fonction Synchro
 	public void UnEquipWeapon(GameObject weapon)
 	{
-		// The weapon is parented to the main camera, so while dropped it follows the camera's
-		// movement.
+		// The weapon leaves the hand for the scene's root, so it stays where it is dropped.
 		GameObject tempWeapon = weapon;
-		tempWeapon.transform.SetParent(Camera.main.transform, false);
+		tempWeapon.transform.SetParent(null, false);
 		// Uses the last cached playerPosition, which may be the raised slider point set in
 		// OnTriggerStay2D.
 		tempWeapon.transform.position = playerPosition;

@@ -47,10 +47,13 @@ public class PlayerTests
         Assert.Contains("Pistolet", Popups);
         var bazooka = Play.Equip(1);
         Assert.Equal("Bazooka", bazooka.weaponName);
-        Assert.Equal(("Weapon", 1, "Main Camera"), (gun.tag, gun.damage, gun.transform.parent.name));
+        Assert.Equal(("Weapon", 1, null), (gun.tag, gun.damage, gun.transform.parent));
         Input.mousePosition = new Vector3(960, 1080, 0);
         Play.Frames(2);
         Assert.Equal(42, bazooka.transform.eulerAngles.z, 0);
+        Vector3 dropped = gun.transform.position;
+        Play.Frames(5, "Fire1");
+        Assert.Equal(dropped, gun.transform.position);
 
         Play.Frames(100);
         Assert.True(gun != null);
