@@ -15,8 +15,8 @@ public class SwordScript : WeaponScript
         // Integer division: speed below 25 adds nothing, and 60 adds 2. This comes on top of the
         // speed/10 already added on pickup.
         weaponSpeed += stats.speed / 25;
-        // weaponSpeed is both the hit window in seconds and the animator speed multiplier.
-        attackDuration = weaponSpeed;
+        // weaponSpeed is the animator speed multiplier, so a faster swing has a shorter hit window.
+        attackDuration = 1 / weaponSpeed;
         col2D = GetComponent<Collider2D>();
         col2D.isTrigger = true;
     }
@@ -76,7 +76,7 @@ public class SwordScript : WeaponScript
                 isAttacking = false;
                 col2D.isTrigger = true;
                 // Reset so the next swing gets a full window.
-                attackDuration = weaponSpeed;
+                attackDuration = 1 / weaponSpeed;
             }
         }
 

@@ -103,7 +103,7 @@ public class WeaponTests
         Assert.False(sword.col2D.isTrigger);
         Assert.True(cat.currentHp <= 10 - sword.damage);
         Assert.Contains("swordBlowRight", sword.animator.triggers);
-        Play.Frames(125);
+        Play.Frames(20);
         Assert.True(sword.col2D.isTrigger);
     }
 
