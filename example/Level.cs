@@ -332,7 +332,7 @@ public static class Level
         dash.coolDown = 1;
         dash.dashSpeed = 60;
         dash.massCoef = 3;
-        dash.startDashTime = 1;
+        dash.dashTime = 1;
         dash.dashEffect = Effect("DashEffect", 0.5f);
         dash.dashSound = Clip("dash");
         dash.dashBarCorrection = 5;

@@ -43,8 +43,8 @@ public class DashMagicScript : WeaponScript
     {
         base.Start();
 
-        // The meter starts full; startDashTime is both its maximum and its full value.
-        dashTime = startDashTime;
+        // The meter starts full: the inspector's dashTime is kept in startDashTime as its maximum.
+        startDashTime = dashTime;
 
         dashSliderBar = GameObject.FindGameObjectWithTag("GUI - DashBar");
         dashSlider = dashSliderBar.GetComponentInChildren<Slider>();
