@@ -75,7 +75,7 @@ public class BoundarySizeByScreen : MonoBehaviour
 
     public void UpdateSpawnValues()
     {
-        spawnValues.z = (this.transform.position + Camera.main.transform.position).z;
+        spawnValues.z = (this.transform.position - Camera.main.transform.position).z;
         spawnValues.x = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, spawnValues.z)).x; //Get Right border position
         spawnValues.y = Camera.main.ViewportToWorldPoint(new Vector3(0, 1, spawnValues.z)).y;
     }

@@ -82,6 +82,7 @@ public class EnemyTests
         var meteor = Assert.Single(Meteors);
         Vector2 at = meteor.transform.position;
         Assert.True(Mathf.Abs(at.x) > 50 || Mathf.Abs(at.y) > 28);
+        Assert.True(Camera.main.WorldToScreenPoint(meteor.transform.position).z > Camera.main.nearClipPlane);
         Vector2 v = meteor.rb2d.velocity;
         Assert.True(v.x * at.x + v.y * at.y < 0);
         Assert.Equal((8, 10), (meteor.hp, meteor.damages));
