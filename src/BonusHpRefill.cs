@@ -25,8 +25,8 @@ public class BonusHpRefill : Bonuses
     {
         PlayerStatistic playerStatistic = player.gameObject.GetComponent<PlayerStatistic>();
 
-        // This adds percenthpRefill as a flat amount, for example 25 hp whatever the maximum is.
-        playerStatistic.currentHp += percenthpRefill;
+        // Heals percenthpRefill percent of the maximum hp, for example 25 of 100.
+        playerStatistic.currentHp += playerStatistic.hp * percenthpRefill / 100;
         playerStatistic.UpdateHealth();
     }
 }

@@ -59,8 +59,8 @@ public class GlowEffect : MonoBehaviour
     {
         limitRadius.x = Random.Range(0.5f, 3f);
         limitRadius.y = Random.Range(5f, 10f);
-        // speed drifts by up to 2 either way each cycle.
-        speed = Random.Range(speed - 2f, speed + 2f);
+        // speed drifts by up to 2 either way each cycle, and stays positive.
+        speed = Mathf.Abs(Random.Range(speed - 2f, speed + 2f));
     }
 
 }

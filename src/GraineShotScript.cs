@@ -68,8 +68,9 @@ public class GraineShotScript : MonoBehaviour
             return;
         }
 
-        if (collision.tag == "Enemy")
+        if (collision.tag == "Enemy" && canHit)
         {
+            canHit = false;
             DestroyShot();
         }
     }

@@ -21,13 +21,17 @@ public class IncreaseParticleRandomness : MonoBehaviour
 
         var temp1 = particles.shape.rotation;
         temp1.x = Random.Range(0, 360);
+        var shape = particles.shape;
+        shape.rotation = temp1;
 
         Vector3 position = gameObject.transform.position;
         position.x += Random.Range(-globalRandomnessPosition, globalRandomnessPosition);
         position.y += Random.Range(-globalRandomnessPosition, globalRandomnessPosition);
+        gameObject.transform.position = position;
 
         Quaternion rotation = gameObject.transform.rotation;
         rotation.z = Random.Range(0, 360);
+        gameObject.transform.rotation = rotation;
 
         // The noise module writes through to the particle system, so the quality and amounts set
         // below change it directly.
@@ -36,6 +40,7 @@ public class IncreaseParticleRandomness : MonoBehaviour
         var temp5 = temp4.strength;
         temp5.constantMin = 1;
         temp5.constantMax = constantMax;
+        temp4.strength = temp5;
 
         temp4.quality = RandomNoiseQuality();
         // Each amount is drawn between 0 and its inspector maximum.

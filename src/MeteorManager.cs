@@ -118,7 +118,7 @@ public class MeteorManager : MonoBehaviour
                         meteor.GetComponent<MeteorEnemy>().direction = new Vector2(1, Random.Range(-1, 1));
                     }
                     // Left Down
-                    if (limits.randomSpawn.y <= 0)
+                    if (limits.randomSpawn.y < 0)
                     {
                         meteor.GetComponent<MeteorEnemy>().direction = new Vector2(1, Random.Range(1, 0));
                     }
@@ -150,7 +150,7 @@ public class MeteorManager : MonoBehaviour
                         meteor.GetComponent<MeteorEnemy>().direction = new Vector2(-1, Random.Range(-1, 1));
                     }
                     // Right Down
-                    if (limits.randomSpawn.y <= 0)
+                    if (limits.randomSpawn.y < 0)
                     {
                         meteor.GetComponent<MeteorEnemy>().direction = new Vector2(-1, Random.Range(1, 0));
                     }
@@ -183,9 +183,9 @@ public class MeteorManager : MonoBehaviour
                         meteor.GetComponent<MeteorEnemy>().direction = new Vector2(Random.Range(-1, 1), -1);
                     }
                     // Top Right
-                    if (limits.randomSpawn.x <= 0)
+                    if (limits.randomSpawn.x < 0)
                     {
-                        meteor.GetComponent<MeteorEnemy>().direction = new Vector2(Random.Range(0, 1), -1);
+                        meteor.GetComponent<MeteorEnemy>().direction = new Vector2(Random.Range(1, 0), -1);
                     }
                     //Top Right Corner
                     if (limits.randomSpawn.x == -limits.spawnValues.x)
@@ -216,9 +216,9 @@ public class MeteorManager : MonoBehaviour
                         meteor.GetComponent<MeteorEnemy>().direction = new Vector2(Random.Range(-1, 1), 1);
                     }
                     // Down Right
-                    if (limits.randomSpawn.x <= 0)
+                    if (limits.randomSpawn.x < 0)
                     {
-                        meteor.GetComponent<MeteorEnemy>().direction = new Vector2(Random.Range(0, 1), 1);
+                        meteor.GetComponent<MeteorEnemy>().direction = new Vector2(Random.Range(1, 0), 1);
                     }
                     //Down Right Corner
                     if (limits.randomSpawn.x == -limits.spawnValues.x)

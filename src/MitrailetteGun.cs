@@ -23,12 +23,15 @@ public class MitrailetteGun : GunScript
     }
     public IEnumerator Mitraillette()
     {
-        // i counts single shots but is tested only before each full round. numberOfShoots 3 with 2
-        // spawn points fires 4 shots, 0.02 s apart.
-        for (int i = 0;  i <= numberOfShoots;)
+        // numberOfShoots single shots, 0.02 s apart, taken from the spawn points in turn.
+        for (int i = 0;  i < numberOfShoots && spawnPoints.Count > 0;)
         {
             foreach (Transform spawnPoint in spawnPoints)
             {
+                if (i >= numberOfShoots)
+                {
+                    break;
+                }
                 Debug.Log("Mitrailette !!!");
                 Shoot(spawnPoint);
                 i++;

@@ -43,7 +43,7 @@ public class OraOraOraScript : GunScript
 
             foreach (Transform spawnPoint in spawnPoints)
             {
-                FloatingTextController.CreateFloatingBubble(new Color(0f, 8f, 147f, 255f), "Ora!", transform);
+                FloatingTextController.CreateFloatingBubble(new Color(0f, 8f / 255f, 147f / 255f, 1f), "Ora!", transform);
 
                 // The int overload gives whole-unit offsets from -2 to 1 on each axis.
                 GameObject instance = Instantiate(shot, new Vector3(spawnPoint.transform.position.x + Random.Range(-2, 2), spawnPoint.transform.position.y + Random.Range(-2, 2), spawnPoint.transform.position.z + Random.Range(-2, 2)), new Quaternion(spawnPoint.transform.rotation.x, spawnPoint.transform.rotation.y, spawnPoint.transform.rotation.z + Random.Range(-0.1f, 0.1f), spawnPoint.transform.rotation.w));

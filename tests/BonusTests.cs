@@ -37,7 +37,7 @@ public class BonusTests
     }
 
     [Fact]
-    public void Hp_refill_only_stays_at_half_hp_or_less_and_heals_a_flat_amount()
+    public void Hp_refill_only_stays_at_half_hp_or_less_and_heals_percenthpRefill_of_the_maximum()
     {
         Play.Load();
         var full = Drop<BonusHpRefill>(1, 5, 0);
@@ -47,7 +47,7 @@ public class BonusTests
         var refill = Drop<BonusHpRefill>(1, 0.9f, 0);
         Play.Frames(1);
         Assert.True(refill == null);
-        Assert.Equal(20, Play.Player.currentHp);
+        Assert.Equal(15, Play.Player.currentHp);
     }
 
     [Fact]

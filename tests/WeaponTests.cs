@@ -69,9 +69,9 @@ public class WeaponTests
         Play.Frames(1, "Fire1");
         Assert.Equal(1, Shots);
         Play.Frames(3, "Fire1");
-        Assert.Equal(4, Shots);
+        Assert.Equal(3, Shots);
         Play.Frames(3, "Fire1");
-        Assert.Equal(4, Shots);
+        Assert.Equal(3, Shots);
     }
 
     [Fact]
