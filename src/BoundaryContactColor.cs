@@ -127,6 +127,8 @@ public class BoundaryContactColor : MonoBehaviour
             }
             yield return new WaitForEndOfFrame();
         }       
+        // A fade cut short by a change of contact lets the next one start.
+        continueColorChange = false;
     }
 
 }

@@ -22,6 +22,9 @@ public class PlayerTests
         Assert.Equal(0, edges.boundaryRight.color.a);
         Play.Frames(50, "Horizontal=1");
         Assert.Equal(0, edges.boundaryLeft.color.a);
+        player.transform.position = new Vector3(-38, 0, 0);
+        Play.Frames(20, "Horizontal=1");
+        Assert.Equal(0, edges.boundaryLeft.color.a);
         player.transform.position = new Vector3(-40, -20, 0);
         Play.Frames(2);
         Assert.True(edges.boundaryLeft.color.a > 0 && edges.boundaryBottom.color.a > 0);
