@@ -49,16 +49,15 @@ public class WeaponTests
         Play.Frames(20);
         Play.Walk(Level.weaponX[2] - Player.position.x, 11.6f - Player.position.y);
         Input.mousePosition = Camera.main.WorldToScreenPoint(Player.position + Vector3.up);
-        Play.Frames(12, "Take Left Weapon");
         var errors = new System.IO.StringWriter();
         System.IO.TextWriter stderr = System.Console.Error;
         System.Console.SetError(errors);
-        try { Play.Frames(1, "Fire1", "Take Left Weapon"); Play.Frames(20, "Take Left Weapon"); }
+        try { Play.Frames(1, "Fire1"); Play.Frames(10); Play.Frames(30, "Take Left Weapon"); }
         finally { System.Console.SetError(stderr); }
         Assert.Equal("Mitraillette", Play.Find<PlayerController>().weapon1.name);
         Assert.DoesNotContain("Exception", errors.ToString());
         Assert.True(bar.activeSelf);
-        Assert.True(bar.transform.position.y < 0);
+        Assert.Equal(Camera.main.WorldToScreenPoint(new Vector3(-50, -50, 0)), bar.transform.position);
     }
 
     [Fact]
