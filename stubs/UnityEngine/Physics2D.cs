@@ -20,7 +20,6 @@ namespace UnityEngine
         }
 
         public void AddForce(Vector2 force) => velocity += force / mass * Time.deltaTime;
-        public void AddForceAtPosition(Vector2 force, Vector2 position) => AddForce(force);
     }
 
     public class Collider2D : Behaviour
