@@ -19,10 +19,10 @@ public class IncreaseParticleRandomness : MonoBehaviour
         particles = GetComponent<ParticleSystem>();
 
 
-        var temp1 = particles.shape.rotation;
-        temp1.x = Random.Range(0, 360);
+        var shapeRotation = particles.shape.rotation;
+        shapeRotation.x = Random.Range(0, 360);
         var shape = particles.shape;
-        shape.rotation = temp1;
+        shape.rotation = shapeRotation;
 
         Vector3 position = gameObject.transform.position;
         position.x += Random.Range(-globalRandomnessPosition, globalRandomnessPosition);
@@ -35,18 +35,18 @@ public class IncreaseParticleRandomness : MonoBehaviour
 
         // The noise module writes through to the particle system, so the quality and amounts set
         // below change it directly.
-        var temp4 = particles.noise;
+        var noise = particles.noise;
 
-        var temp5 = temp4.strength;
-        temp5.constantMin = 1;
-        temp5.constantMax = constantMax;
-        temp4.strength = temp5;
+        var strength = noise.strength;
+        strength.constantMin = 1;
+        strength.constantMax = constantMax;
+        noise.strength = strength;
 
-        temp4.quality = RandomNoiseQuality();
+        noise.quality = RandomNoiseQuality();
         // Each amount is drawn between 0 and its inspector maximum.
-        temp4.positionAmount = Random.Range(0, positionFrequency);
-        temp4.rotationAmount = Random.Range(0, rotationFrequency);
-        temp4.sizeAmount = Random.Range(0, sizeFrequency);
+        noise.positionAmount = Random.Range(0, positionFrequency);
+        noise.rotationAmount = Random.Range(0, rotationFrequency);
+        noise.sizeAmount = Random.Range(0, sizeFrequency);
     }
     void Update()
     {
