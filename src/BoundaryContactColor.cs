@@ -49,18 +49,18 @@ public class BoundaryContactColor : MonoBehaviour
         float leftBorder = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, cameraDistance)).x;
         float rightBorder = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, cameraDistance)).x;
         float bottomBorder = Camera.main.ViewportToWorldPoint(new Vector3(0, 0, cameraDistance)).y;
-        float upDorder = Camera.main.ViewportToWorldPoint(new Vector3(0, 1, cameraDistance)).y;
+        float topBorder = Camera.main.ViewportToWorldPoint(new Vector3(0, 1, cameraDistance)).y;
         #endregion
 
         // The clamp keeps the player 5 units inside each border.
         rb2D.position = new Vector3(
             Mathf.Clamp(rb2D.position.x, leftBorder +5, rightBorder -5),
-            Mathf.Clamp(rb2D.position.y, bottomBorder +5, upDorder -5),
+            Mathf.Clamp(rb2D.position.y, bottomBorder +5, topBorder -5),
             0);
 
         // Contact starts within 12 units of an edge, and each image lights within 15. With a left
         // border at -50, x is clamped to -45 or more and contact begins below -38.
-        if ( leftBorder + 12 > rb2D.position.x || rightBorder - 12 < rb2D.position.x || bottomBorder + 12 > rb2D.position.y || upDorder - 12 < rb2D.position.y)
+        if ( leftBorder + 12 > rb2D.position.x || rightBorder - 12 < rb2D.position.x || bottomBorder + 12 > rb2D.position.y || topBorder - 12 < rb2D.position.y)
         {
             isBoundaryContact = true;
         }
@@ -91,7 +91,7 @@ public class BoundaryContactColor : MonoBehaviour
             {
                 StartCoroutine(BoundaryLimit(boundaryBottom, 1f, true));
             }
-            if (isBoundaryContact && upDorder - 15 < rb2D.position.y)
+            if (isBoundaryContact && topBorder - 15 < rb2D.position.y)
             {
             StartCoroutine(BoundaryLimit(boundaryTop, 1f, true));
         }
@@ -100,16 +100,15 @@ public class BoundaryContactColor : MonoBehaviour
     public IEnumerator BoundaryLimit(Image newImage, float newColorGradiant, bool contact)
     {
         continueColorChange = true;
-        Color tmp = newImage.GetComponent<Image>().color;
+        Color color = newImage.color;
 
         while (continueColorChange && isBoundaryContact == contact)
         {
-            float colorLimit = Mathf.Clamp(tmp.a, 0f, 0.2f);
             // Alpha moves by 0.032 per step, clamped to 0 to 0.2, so a full fade-in takes 7 steps.
-            tmp.a += 0.032f * newColorGradiant;
-            tmp.a = Mathf.Clamp(tmp.a, 0f, 0.2f);
-            newImage.GetComponent<Image>().color = tmp;
-            if (isBoundaryContact && tmp.a == 0.2f)
+            color.a += 0.032f * newColorGradiant;
+            color.a = Mathf.Clamp(color.a, 0f, 0.2f);
+            newImage.color = color;
+            if (isBoundaryContact && color.a == 0.2f)
             {
                 continueColorChange = false;
                 break;
@@ -120,7 +119,7 @@ public class BoundaryContactColor : MonoBehaviour
                 break;
             }
 
-            if (tmp.a == 0 || tmp.a == 0.2f)
+            if (color.a == 0 || color.a == 0.2f)
             {
                 continueColorChange = false;
                 break;

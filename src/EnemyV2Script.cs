@@ -190,17 +190,17 @@ public class EnemyV2Script : MonoBehaviour
     private IEnumerator Flashes()
     {
 
-        int temp = 0;
+        int flashCount = 0;
 
         // Because of <=, this runs numberOfFlashes + 1 cycles. For example, 5 flashes at 0.03 s
         // give 6 × 0.06 = 0.36 s of invulnerability.
-        while (temp <= numberOfFlashes)
+        while (flashCount <= numberOfFlashes)
         {
             whiteSprite();
             yield return new WaitForSeconds(flashDuration);
             NormalSprite();
             yield return new WaitForSeconds(flashDuration);
-            temp++;
+            flashCount++;
         }
         canHit = true;
     }

@@ -33,14 +33,14 @@ public class FloatingTextController : MonoBehaviour
 	public static void CreateFloatingText(Color newColor,string text,Transform location){
 		
 		//Source de la position du texte en jeu
-		Vector3 temp = Camera.main.WorldToScreenPoint(RandomizePosition(location.transform.position));
+		Vector3 screenPosition = Camera.main.WorldToScreenPoint(RandomizePosition(location.transform.position));
 		
 		//Création du texte pop
 		FloatingDamage instance = Instantiate (popupText);
 		//Raccrochage du texte à la canvas
 		instance.transform.SetParent (canvas.transform, false);
 		//Position du texte en 2D relativement à la camera face au joueur
-		instance.transform.position = temp;
+		instance.transform.position = screenPosition;
 		//Changement de texte et update
 		instance.SetText(text,newColor);
 	}
@@ -49,13 +49,13 @@ public class FloatingTextController : MonoBehaviour
 	public static void CreateFloatingScoreMax(Color newColor,string text,Transform location){
 
 		//Source de la position du texte en jeu
-		Vector3 temp = Camera.main.WorldToScreenPoint(RandomizePosition(location.transform.position));
+		Vector3 screenPosition = Camera.main.WorldToScreenPoint(RandomizePosition(location.transform.position));
 		//Création du texte pop
 		FloatingDamage instance = Instantiate(popupScore);
 		//Raccrochage du texte à la canvas
 		instance.transform.SetParent(canvas.transform, false);
 		//Position du texte en 2D relativement à la camera face au joueur
-		instance.transform.position = temp;
+		instance.transform.position = screenPosition;
 		//Changement de texte et update
 		instance.SetText(text,newColor);
 	}
@@ -64,13 +64,13 @@ public class FloatingTextController : MonoBehaviour
 	public static void CreateFloatingBubble(Color newColor,string text,Transform location){
 
 		//Source de la position du texte en jeu
-		Vector3 temp = Camera.main.WorldToScreenPoint(RandomizePosition(location.transform.position));
+		Vector3 screenPosition = Camera.main.WorldToScreenPoint(RandomizePosition(location.transform.position));
 		//Création du texte pop
 		FloatingDamage instance = Instantiate(popupMsg);
 		//Raccrochage du texte à la canvas
 		instance.transform.SetParent(canvas.transform, false);
 		//Position du texte en 2D relativement à la camera face au joueur
-		instance.transform.position = temp;
+		instance.transform.position = screenPosition;
 		//Changement de texte et update
 		instance.SetText(text,newColor);
 	}

@@ -325,16 +325,16 @@ public class PlayerStatistic : MonoBehaviour
 	#region Invul
 	IEnumerator Flashes(){
 		
-		int temp = 0;
+		int flashCount = 0;
 
 		// The condition uses <=, so numberOfFlashes 5 gives 6 flash cycles. At 0.03 s per half
 		// cycle that is about 0.36 s of invulnerability.
-		while(temp <= numberOfFlashes){
+		while(flashCount <= numberOfFlashes){
 			whiteSprite();
 			yield return new WaitForSeconds(flashDuration);
 			NormalSprite();
 			yield return new WaitForSeconds(flashDuration);
-			temp++;
+			flashCount++;
 		}
 		canBeHit = true;
 		
