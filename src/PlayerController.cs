@@ -249,15 +249,15 @@ public class PlayerController : MonoBehaviour
 			animator.SetTrigger("isHit");
 			CameraShaker.Instance.ShakeOnce(3f, 2f, 0f, 1f);
 
-			ChargingWeapon isCharging = GetComponentInChildren<ChargingWeapon>();
+			ChargingWeapon chargingWeapon = GetComponentInChildren<ChargingWeapon>();
 
-			if (isCharging != null)
+			if (chargingWeapon != null)
 			{
-				if (isCharging.isCharging)
+				if (chargingWeapon.isCharging)
 				{
 					// Being hit releases a charge that is in progress at the size it has reached
 					// so far.
-					isCharging.Shoot(isCharging.sizeCharge.x);
+					chargingWeapon.Shoot(chargingWeapon.sizeCharge.x);
 					
 				}
 			}
@@ -462,13 +462,12 @@ public class PlayerController : MonoBehaviour
 	public void UnEquipWeapon(GameObject weapon)
 	{
 		// The weapon leaves the hand for the scene's root, so it stays where it is dropped.
-		GameObject tempWeapon = weapon;
-		tempWeapon.transform.SetParent(null, false);
+		weapon.transform.SetParent(null, false);
 		// Uses the last cached playerPosition, which may be the raised slider point set in
 		// OnTriggerStay2D.
-		tempWeapon.transform.position = playerPosition;
-		tempWeapon.tag = "Weapon";
-		tempWeapon.GetComponent<WeaponScript>().UnEquipWeapon();
+		weapon.transform.position = playerPosition;
+		weapon.tag = "Weapon";
+		weapon.GetComponent<WeaponScript>().UnEquipWeapon();
 	}
 	
 	#endregion
