@@ -239,7 +239,7 @@ public class EnemyV2Script : MonoBehaviour
 
         // Explosion, score and loot all happen before Destroy, which only takes effect at the end
         // of the frame.
-        GameObject blowUp = Instantiate(explosion, transform.position, transform.rotation); //Instantiation de l'explosion
+        Instantiate(explosion, transform.position, transform.rotation); //Instantiation de l'explosion
         AddGameControllerCounters();
         Loot();
 

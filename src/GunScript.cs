@@ -17,12 +17,10 @@ public class GunScript : WeaponScript
     {
         base.Start();
         SpawnSelector[] points = GetComponentsInChildren<SpawnSelector>();
-        int i = 1;
         foreach (SpawnSelector spawn in points)
         {
             // Appended to the inspector list, so a point present in both fires twice.
             spawnPoints.Add(spawn.GetTransform());
-            i++;
         }
     }
 

@@ -41,7 +41,6 @@ public class HealthFollowMonster : MonoBehaviour
 
     public void HealthBar()
     {
-        int currentHp = GetComponent<EnemyV2Script>().currentHp;
         monsterPosition = new Vector3(transform.position.x, transform.position.y + healthBarCorrection, transform.position.z);
         instance.GetComponent<Transform>().position = Camera.main.WorldToScreenPoint(monsterPosition);
         // Refreshed every frame from the enemy's currentHp.

@@ -62,7 +62,7 @@ public class MeteorEnemy : EnemyV2Script
     public override void OnCollisionEnter2D(Collision2D other)
     {
         // The choc is spawned on every collision, even while invulnerable.
-        GameObject blowUp = Instantiate(choc, transform.position, transform.rotation); //Instantiation du choc
+        Instantiate(choc, transform.position, transform.rotation); //Instantiation du choc
 
         if (canHit)
         {

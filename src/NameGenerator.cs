@@ -8,12 +8,8 @@ public class NameGenerator : MonoBehaviour
 
     public virtual string CreateName(string name, int serialLength)
     {
-        string c;
-
         // Joins the parts with spaces. A serialLength of 0 leaves a trailing space.
-        c = prefix() + " " + name + " " + suffix() + " " + serial(serialLength);
-
-        return c;
+        return prefix() + " " + name + " " + suffix() + " " + serial(serialLength);
     }
 
     public virtual string serial(int longueur)

@@ -130,18 +130,16 @@ public class PlayerStatistic : MonoBehaviour
 		}
 		else if (canBeHit){
 			//Charge de pv du joueur
-			//Sécurité si l'on prend un gros tanking : pv < moitié de vie du joueur
-			int moitieHp = hp / 2;
 			//Sécurité si le joueur est au plus bas de sa vie, il ne peut pas mourir
 			int quartHp = hp/4;
 			
 			//Si les dégâts infligés sont supérieur à la vie du joueur
 			if(enemyDamage >= currentHp && currentHp > quartHp){
 				//On inflige des dégâts de 1
-				int enemyDamage2 = currentHp-1;
+				int reducedDamage = currentHp-1;
 				FloatingTextController.CreateFloatingBubble(Color.yellow, "Fichtre !", this.transform);
 				healthSlider.GetComponentInParent<Animator>().SetTrigger("Hit");
-				currentHp -= enemyDamage2;
+				currentHp -= reducedDamage;
 			}
 			//Sinon on inflige les dégâts normaux
 			else{
@@ -222,8 +220,6 @@ public class PlayerStatistic : MonoBehaviour
 	//Mise à jour des statistiques liées aux dégâts pris par le bouclier du joueur
 	public void TakeShieldDamage(int newShieldDamage){
 		
-		//reference transform
-		Transform playerPosition = FindObjectOfType<PlayerController>().GetComponent<Transform>();
 		//Visuels et statistiques
 		FloatingTextController.CreateFloatingText(Color.blue, newShieldDamage.ToString(),this.transform);
 		shieldSlider.GetComponentInParent<Animator>().SetTrigger("Hit");

@@ -48,11 +48,9 @@ public class ReloadingGun : WeaponScript
         // Spawn points found on children are added to any assigned in the inspector, so a point
         // listed in both places fires twice.
         SpawnSelector[] spawns = GetComponentsInChildren<SpawnSelector>();
-        int newPointToAdd = 1;
         foreach (SpawnSelector point in spawns)
         {
 	        spawnPoints.Add(point.GetTransform());
-	        newPointToAdd++;
         }
         
         //Init number of shots
@@ -165,7 +163,7 @@ public class ReloadingGun : WeaponScript
     //La fonction qui permet de préparer le shoot avant d'être appellée dans le foreach shot
     public virtual void Shoot(Transform spawn){
 
-	    GameObject myshot = Instantiate(shot, new Vector3(spawn.position.x,spawn.position.y,spawn.position.z),spawn.rotation);
+	    GameObject myshot = Instantiate(shot, spawn.position, spawn.rotation);
 
 	    myshot.GetComponent<GraineShotScript>().damage = damage;
 	    // The integer-free Random.Range gives each shot a speed within ±2 of weaponSpeed.

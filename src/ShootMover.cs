@@ -79,8 +79,7 @@ public class ShootMover : MonoBehaviour
 			// The player explosion plays only if health reads exactly zero after this hit.
 			if (player.currentHp == 0)
 			{
-				ParticleSystem particle;
-				particle = Instantiate(playerExplosion, collision.transform.position, collision.transform.rotation);
+				Instantiate(playerExplosion, collision.transform.position, collision.transform.rotation);
 			}
 			
 			DestroyShot();
