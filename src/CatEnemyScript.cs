@@ -151,11 +151,11 @@ public class CatEnemyScript : EnemyV2Script
 
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         target = player.transform;
-        Vector2 targetAxys = (Vector2)target.position - rb2d.position;
-            targetAxys.Normalize();
+        Vector2 targetAxis = (Vector2)target.position - rb2d.position;
+            targetAxis.Normalize();
             // The sign of the cross product's z tells which side the player is on, so the angular
             // velocity turns the enemy toward it.
-            float rotateAmount = Vector3.Cross(targetAxys, transform.up).z;
+            float rotateAmount = Vector3.Cross(targetAxis, transform.up).z;
 
             rb2d.angularVelocity = -rotateAmount * rotateSpeed.x;
             // Moves along the facing, scaled per axis by speed.

@@ -13,8 +13,8 @@ public class PunchScript : GraineShotScript {
 	//Gestion du rebound par le timer
 	float timer;
 	
-	//i forme le slowmospeed
-	int i = 0;
+	// How many times the fist has turned back.
+	int turns = 0;
 	
 	public override void Start(){
 		base.Start();
@@ -69,9 +69,9 @@ public class PunchScript : GraineShotScript {
 			//Bulletime dans le retour du punch
 			StartCoroutine("Rapetisse");
 			
-			i++;
+			turns++;
 			//On détruit le punch si il a fait son aller retour
-			if(i>1){
+			if(turns>1){
 				Destroy(gameObject);
 			}
 		}
