@@ -109,7 +109,7 @@ public class DashMagicScript : WeaponScript
         playerPosition = new Vector3(transform.position.x, transform.position.y + dashBarCorrection, transform.position.z);
         // The slider is screen-space UI, so the world point above the weapon is converted to
         // screen coordinates.
-        dashSliderBar.GetComponent<Transform>().position = Camera.main.WorldToScreenPoint(playerPosition);
+        dashSliderBar.transform.position = Camera.main.WorldToScreenPoint(playerPosition);
         dashSlider.value = dashTime;
     }
 

@@ -42,7 +42,7 @@ public class HealthFollowMonster : MonoBehaviour
     public void HealthBar()
     {
         monsterPosition = new Vector3(transform.position.x, transform.position.y + healthBarCorrection, transform.position.z);
-        instance.GetComponent<Transform>().position = Camera.main.WorldToScreenPoint(monsterPosition);
+        instance.transform.position = Camera.main.WorldToScreenPoint(monsterPosition);
         // Refreshed every frame from the enemy's currentHp.
         instance.GetComponent<UnityEngine.UI.Slider>().value = GetComponent<EnemyV2Script>().currentHp;
 
